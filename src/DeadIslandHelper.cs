@@ -1309,6 +1309,15 @@ namespace Dead_Island_Helper
         }
 
         /// <summary>
+        /// Force a refresh rate in Video.SCR
+        /// </summary>
+        /// <param name="value">Refresh rate, such as "100"</param>
+        public static void ForceMaxRefreshEnabled(string value)
+        {
+            SetVideoSettingsLines("MaxRefresh(" + value + ")");
+        }
+
+        /// <summary>
         /// Query if Reduced Motion Bob in config files is 'true'
         /// </summary>
         /// <returns>true, if config says true</returns>
@@ -1483,6 +1492,15 @@ namespace Dead_Island_Helper
         {
           // The default revert writes 512, so ShadowMap512 reads as enabled afterwards.
           ForceShadowMapEnabled(oldValue);
+        }
+
+        /// <summary>
+        /// Force a shadow map size in Video.SCR
+        /// </summary>
+        /// <param name="value">Size of both shadow maps, such as "1024"</param>
+        public static void ForceShadowMapEnabled(string value)
+        {
+            SetVideoSettingsLines("ShadowMapSize(" + value + ")", "SpotShadowMapSize(" + value + ")");
         }
 
         /// <summary>
@@ -2246,6 +2264,37 @@ namespace Dead_Island_Helper
         }
 
         /// <summary>
+        /// Replaces settings in Video.SCR: each line named like a new line is dropped, then the new
+        /// lines are added at the end.
+        /// </summary>
+        /// <param name="newLines">New lines, such as "MaxRefresh(60)"</param>
+        private static void SetVideoSettingsLines(params string[] newLines)
+        {
+            //if file exist in the given path, edit the file
+            if (File.Exists(VideoSettingsPath))
+            {
+                // Create container for new config
+                List<string> newConfig = new List<string>();
+
+                // Keep every line that no new line replaces
+                foreach (string line in File.ReadAllLines(VideoSettingsPath))
+                {
+                    string s1 = line.ToLower().Trim();
+                    if (!newLines.Any(n => s1.StartsWith(n.ToLower().Substring(0, n.IndexOf('(') + 1))))
+                        newConfig.Add(line);
+                }
+                // Add changed config values at the end
+                newConfig.AddRange(newLines);
+
+                // Make sure video.scr is writeable
+                File.SetAttributes(VideoSettingsPath, FileAttributes.Normal);
+                File.WriteAllLines(VideoSettingsPath, newConfig.ToArray());
+                // Make sure video.scr is readonly afterwards
+                File.SetAttributes(VideoSettingsPath, FileAttributes.ReadOnly);
+            }
+        }
+
+        /// <summary>
         /// Query if a given file has lines commented out
         /// </summary>
         /// <param name="filePath">absolute path to file</param>
@@ -2422,6 +2471,9 @@ namespace Dead_Island_Helper
         /// <param name="pakfile">PAK file containing the file</param>
         private static void AddFile(string name, string alias, string settingsPath, string pakfile)
         {
+            // Add Tweakfile (under the name as given, which is how the archive names it)
+            TweakFiles.Add(alias, settingsPath + @"\" + name);
+
             name = name.ToLower();
 
             // Files are grouped per PAK so each archive is opened only once during extraction.
@@ -2433,9 +2485,6 @@ namespace Dead_Island_Helper
                 lst.Add(name);
                 FilesToExtract.Add(pakfile, lst);
             }
-
-            // Add Tweakfile
-            TweakFiles.Add(alias, settingsPath + @"\" + name);
         }
 
         /// <summary>

@@ -1,0 +1,1 @@
+// Placeholder: the SMAA shader source (SMAA.fx) is not shipped with this project.

@@ -1,0 +1,1 @@
+// Placeholder: the SMAA shader header (SMAA.h) is not shipped with this project.
