@@ -171,10 +171,12 @@ namespace Dead_Island_Helper
         /// <param name="e">Event parameters</param>
         private static void globalKeyHook_KeyDown(object sender, KeyEventArgs e)
         {
-            // While saving via F5 is enabled and no backup is in progress, F5 returns early. It is
-            // neither recorded as lastKey nor suppressed.
+            // While saving via F5 is enabled and no backup is in progress, F5 asks for a backup
+            // and returns early. It is neither recorded as lastKey nor suppressed.
             if (_savegameEnabled && e.KeyCode == Keys.F5 && !_saveInProgress)
             {
+                if (SaveGameKeyPress != null)
+                    SaveGameKeyPress();
                 return;
             }
 
@@ -1559,6 +1561,15 @@ namespace Dead_Island_Helper
                 // Make file readonly again
                 File.SetAttributes(VideoSettingsPath, FileAttributes.ReadOnly);
             }
+        }
+
+        /// <summary>
+        /// Enable vsync in Video.SCR.
+        /// </summary>
+        public static void VsyncEnabled()
+        {
+            if (!IsVsyncEnabled())
+                SetVideoSettingsLines("VSync()");
         }
 
         /// <summary>

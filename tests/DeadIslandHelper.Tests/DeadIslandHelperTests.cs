@@ -154,6 +154,41 @@ namespace Dead_Island_Helper.Tests
         }
 
         [Fact]
+        public void F5RaisesSaveGameKeyPressOnlyWhileEnabled()
+        {
+            int presses = 0;
+            DeadIslandHelper.SaveGameKeyPressHandler handler = () => presses++;
+            DeadIslandHelper.SaveGameKeyPress += handler;
+            try
+            {
+                DeadIslandHelper.SaveGameKeyEnabled();
+                SendKey(0x100, Keys.F5);
+                Assert.Equal(1, presses);
+
+                DeadIslandHelper.SaveGameKeyDisabled();
+                SendKey(0x100, Keys.F5);
+                Assert.Equal(1, presses);
+            }
+            finally
+            {
+                DeadIslandHelper.SaveGameKeyPress -= handler;
+            }
+        }
+
+        [Fact]
+        public void VsyncTurnsOnAndOff()
+        {
+            using (GameFolder g = new GameFolder())
+            {
+                DeadIslandHelper.VsyncEnabled();
+                Assert.True(DeadIslandHelper.DetectTweakState(DeadIslandHelper.Tweaks.Vsync));
+                Assert.True(DeadIslandHelper.IsVideoSettingsFileReadOnly());
+                DeadIslandHelper.VsyncDisabled();
+                Assert.False(DeadIslandHelper.DetectTweakState(DeadIslandHelper.Tweaks.Vsync));
+            }
+        }
+
+        [Fact]
         public void KeystrokeInhibitorSwallowsARepeatedKeyWhileTheGameRuns()
         {
             using (GameFolder g = new GameFolder())
