@@ -154,6 +154,29 @@ namespace Dead_Island_Helper.Tests
         }
 
         [Fact]
+        public void ApplyTurnsEveryTweakOnAndOff()
+        {
+            DeadIslandHelper.Tweaks[] skipped = { DeadIslandHelper.Tweaks.MotionBob, DeadIslandHelper.Tweaks.CoopVoice, DeadIslandHelper.Tweaks.CrashLogReadOnly };
+            // Their revert writes a default that is itself a tweak
+            DeadIslandHelper.Tweaks[] revertIsATweak = { DeadIslandHelper.Tweaks.FieldOfView625, DeadIslandHelper.Tweaks.ShadowMap512, DeadIslandHelper.Tweaks.MaxRefresh60, DeadIslandHelper.Tweaks.SMAAOff };
+            DeadIslandHelper.Tweaks[] all = (DeadIslandHelper.Tweaks[])Enum.GetValues(typeof(DeadIslandHelper.Tweaks));
+            using (new GameFolder())
+            {
+                // As the window does on Load
+                foreach (DeadIslandHelper.Tweaks tweak in all)
+                    DeadIslandHelper.DetectTweakState(tweak);
+
+                foreach (DeadIslandHelper.Tweaks tweak in all.Except(skipped))
+                {
+                    MainForm.ApplyTweak(tweak, true, 'g');
+                    Assert.True(DeadIslandHelper.DetectTweakState(tweak), tweak + " on");
+                    MainForm.ApplyTweak(tweak, false, 'g');
+                    Assert.True(DeadIslandHelper.DetectTweakState(tweak) == revertIsATweak.Contains(tweak), tweak + " off");
+                }
+            }
+        }
+
+        [Fact]
         public void F5RaisesSaveGameKeyPressOnlyWhileEnabled()
         {
             int presses = 0;
