@@ -2201,21 +2201,14 @@ namespace Dead_Island_Helper
         /// </summary>
         public static void DustEnabled()
         {
-          // This range is 445..450, while DustDisabled comments 445..452. Lines 451 and 452 stay
-          // commented after re-enabling. IsDustDisabled checks 445..452 and also ignores the extra
-          // SceneShader ranges.
-          UncommentLines(TweakFiles["SceneShaderPath"], 445, 450);
+          UncommentLines(TweakFiles["SceneShaderPath"], 445, 452);
           UncommentLines(TweakFiles["SceneShaderPath"], 454, 474);
           UncommentLines(TweakFiles["SceneShaderPath"], 490, 496);
           UncommentLines(TweakFiles["SceneNormalShaderPath"], 475, 481);
-          // This range is 276..281, while DustDisabled comments 276..283, so lines 282 and 283
-          // stay commented.
-          UncommentLines(TweakFiles["IndoorShaderPath"], 276, 281);
+          UncommentLines(TweakFiles["IndoorShaderPath"], 276, 283);
           UncommentLines(TweakFiles["IndoorShaderPath"], 285, 305);
           UncommentLines(TweakFiles["IndoorShaderPath"], 321, 327);
-          // This range is 445..450, while DustDisabled comments 445..452, the same gap as
-          // SceneShaderPath.
-          UncommentLines(TweakFiles["FrontShaderPath"], 445, 450);
+          UncommentLines(TweakFiles["FrontShaderPath"], 445, 452);
           UncommentLines(TweakFiles["FrontShaderPath"], 454, 474);
           UncommentLines(TweakFiles["FrontShaderPath"], 490, 496);
         }

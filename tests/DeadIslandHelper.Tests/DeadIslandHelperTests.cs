@@ -212,6 +212,22 @@ namespace Dead_Island_Helper.Tests
         }
 
         [Fact]
+        public void DustTurnedBackOnRestoresEveryShaderLine()
+        {
+            using (GameFolder g = new GameFolder())
+            {
+                string[] shaders = { "scene30.ppfx", "scene30normal.ppfx", "indoor30.ppfx", "front30.ppfx" };
+                string[][] before = shaders.Select(f => File.ReadAllLines(g.Settings("Data/Postprocess/" + f))).ToArray();
+
+                DeadIslandHelper.DustDisabled();
+                DeadIslandHelper.DustEnabled();
+
+                for (int i = 0; i < shaders.Length; i++)
+                    Assert.True(before[i].SequenceEqual(File.ReadAllLines(g.Settings("Data/Postprocess/" + shaders[i]))), shaders[i]);
+            }
+        }
+
+        [Fact]
         public void KeystrokeInhibitorSwallowsARepeatedKeyWhileTheGameRuns()
         {
             using (GameFolder g = new GameFolder())
