@@ -745,69 +745,75 @@ namespace Dead_Island_Helper
         /// <param name="savePath">Destination of save backups</param>
         public static void CreateSaveAndProfileBackup(string userDataPath, string savePath)
         {
-          // The flag prevents reentrant backups, for example from repeated F5 presses. It is not
-          // reset if an exception is thrown, which would block all later backups.
+          // The flag prevents reentrant backups, for example from repeated F5 presses. It is
+          // cleared however the backup ends.
           if (!_saveInProgress)
           {
             _saveInProgress = true;
 
-            // Replace relative path to absolute path
-            savePath = Path.GetFullPath(savePath);
-
-            // Create destination folder
-            if (!Directory.Exists(savePath))
-              Directory.CreateDirectory(savePath);
-
-
-            // Count number of existing saves
-            string[] backups = Directory.GetFiles(savePath);
-            // With 10 or more files the single oldest one is removed, so after adding the new
-            // backup at most 10 remain in the folder. Only one file is deleted per call even if
-            // there are more. Every file in the folder counts, not just the ZIPs.
-            if (backups.Length > 9)
+            try
             {
-              // Remove oldest file
-              DateTime oldestTimestamp = DateTime.MinValue;
-              string oldestPath = "";
-              foreach (string b in backups)
+              // Replace relative path to absolute path
+              savePath = Path.GetFullPath(savePath);
+
+              // Create destination folder
+              if (!Directory.Exists(savePath))
+                Directory.CreateDirectory(savePath);
+
+
+              // Count number of existing saves
+              string[] backups = Directory.GetFiles(savePath);
+              // With 10 or more files the single oldest one is removed, so after adding the new
+              // backup at most 10 remain in the folder. Only one file is deleted per call even if
+              // there are more. Every file in the folder counts, not just the ZIPs.
+              if (backups.Length > 9)
               {
-                FileInfo fi = new FileInfo(b);
-                // An empty oldestPath marks the first file, which seeds the minimum.
-                if (oldestPath == "")
+                // Remove oldest file
+                DateTime oldestTimestamp = DateTime.MinValue;
+                string oldestPath = "";
+                foreach (string b in backups)
                 {
-                  oldestTimestamp = fi.LastWriteTime;
-                  oldestPath = b;
-                }
-                else
-                {
-                  if (oldestTimestamp > fi.LastWriteTime)
+                  FileInfo fi = new FileInfo(b);
+                  // An empty oldestPath marks the first file, which seeds the minimum.
+                  if (oldestPath == "")
                   {
                     oldestTimestamp = fi.LastWriteTime;
                     oldestPath = b;
                   }
+                  else
+                  {
+                    if (oldestTimestamp > fi.LastWriteTime)
+                    {
+                      oldestTimestamp = fi.LastWriteTime;
+                      oldestPath = b;
+                    }
+                  }
                 }
+                if (oldestPath != "")
+                  File.Delete(oldestPath);
               }
-              if (oldestPath != "")
-                File.Delete(oldestPath);
+
+              // Save files
+              string backupFile = "SaveAndProfile_" + DateTime.Now.ToString("ddMMyy-HHmmss") + ".zip";
+              string backupFilename = savePath + @"\" + backupFile;
+              if (File.Exists(backupFilename))
+                File.Delete(backupFilename);
+
+              ZipStorer zip = ZipStorer.Create(backupFilename, "");
+              // Go thru all files
+              foreach (string f in Directory.GetFiles(userDataPath, "*.*", SearchOption.AllDirectories)) //for each file
+              {
+                // The entry name is the path relative to userDataPath and keeps its leading
+                // separator. Replace removes every occurrence of the prefix, not only the leading
+                // one.
+                zip.AddFile(ZipStorer.Compression.Deflate, f, f.Replace(userDataPath, ""), "");
+              }
+              zip.Dispose();
             }
-
-            // Save files
-            string backupFile = "SaveAndProfile_" + DateTime.Now.ToString("ddMMyy-HHmmss") + ".zip";
-            string backupFilename = savePath + @"\" + backupFile;
-            if (File.Exists(backupFilename))
-              File.Delete(backupFilename);
-
-            ZipStorer zip = ZipStorer.Create(backupFilename, "");
-            // Go thru all files
-            foreach (string f in Directory.GetFiles(userDataPath, "*.*", SearchOption.AllDirectories)) //for each file
+            finally
             {
-              // The entry name is the path relative to userDataPath and keeps its leading
-              // separator. Replace removes every occurrence of the prefix, not only the leading
-              // one.
-              zip.AddFile(ZipStorer.Compression.Deflate, f, f.Replace(userDataPath, ""), "");
+              _saveInProgress = false;
             }
-            zip.Dispose();
-            _saveInProgress = false;
           }
         }
 

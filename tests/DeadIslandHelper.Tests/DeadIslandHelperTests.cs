@@ -99,6 +99,20 @@ namespace Dead_Island_Helper.Tests
         }
 
         [Fact]
+        public void SaveBackupWorksAgainAfterAFailedOne()
+        {
+            using (GameFolder g = new GameFolder())
+            {
+                Assert.ThrowsAny<ArgumentException>(() => DeadIslandHelper.CreateSaveAndProfileBackup("", Path.Combine(g.Root, "Failed")));
+
+                string backups = Path.Combine(g.Root, "SaveBackups");
+                DeadIslandHelper.CreateSaveAndProfileBackup(g.SaveFolder, backups);
+                using (ZipArchive zip = ZipFile.OpenRead(Directory.GetFiles(backups).Single()))
+                    Assert.NotNull(zip.GetEntry("remote/save_0.sav"));
+            }
+        }
+
+        [Fact]
         public void SaveRestoreSkipsEntriesThatClimbOut()
         {
             using (GameFolder g = new GameFolder())
