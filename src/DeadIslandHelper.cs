@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml;
 using System.Text;
 using System.Linq;
+using System.Globalization;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Security.AccessControl;
@@ -800,15 +801,21 @@ namespace Dead_Island_Helper
                 File.Delete(backupFilename);
 
               ZipStorer zip = ZipStorer.Create(backupFilename, "");
-              // Go thru all files
-              foreach (string f in Directory.GetFiles(userDataPath, "*.*", SearchOption.AllDirectories)) //for each file
+              try
               {
-                // The entry name is the path relative to userDataPath and keeps its leading
-                // separator. Replace removes every occurrence of the prefix, not only the leading
-                // one.
-                zip.AddFile(ZipStorer.Compression.Deflate, f, f.Replace(userDataPath, ""), "");
+                // Go thru all files
+                foreach (string f in Directory.GetFiles(userDataPath, "*.*", SearchOption.AllDirectories)) //for each file
+                {
+                  // The entry name is the path relative to userDataPath and keeps its leading
+                  // separator. Replace removes every occurrence of the prefix, not only the leading
+                  // one.
+                  zip.AddFile(ZipStorer.Compression.Deflate, f, f.Replace(userDataPath, ""), "");
+                }
               }
-              zip.Dispose();
+              finally
+              {
+                zip.Dispose();
+              }
             }
             finally
             {
@@ -887,9 +894,9 @@ namespace Dead_Island_Helper
             {
                 sb.Append(", ");
                 sb.Append(keydef.Bool03.ToString().ToLower() + ", ");
-                sb.Append(keydef.Float01.ToString() + ", ");
-                sb.Append(keydef.Float02.ToString() + ", ");
-                sb.Append(keydef.Float03.ToString());
+                sb.Append(keydef.Float01.ToString(CultureInfo.InvariantCulture) + ", ");
+                sb.Append(keydef.Float02.ToString(CultureInfo.InvariantCulture) + ", ");
+                sb.Append(keydef.Float03.ToString(CultureInfo.InvariantCulture));
             }
             sb.Append(");");
             return sb.ToString();
@@ -955,12 +962,10 @@ namespace Dead_Island_Helper
                 {
                     kd.isExtended = true;
                     bool.TryParse(items[7], out kd.Bool03);
-                    // Convert.ToSingle uses the current culture. Under a locale with a decimal
-                    // comma, "0.1" does not parse as expected, and ToString on write-back emits a
-                    // comma.
-                    kd.Float01 = Convert.ToSingle(items[8]);
-                    kd.Float02 = Convert.ToSingle(items[9]);
-                    kd.Float03 = Convert.ToSingle(items[10]);
+                    // The file writes floats with a decimal point, whatever the user's locale.
+                    kd.Float01 = Convert.ToSingle(items[8], CultureInfo.InvariantCulture);
+                    kd.Float02 = Convert.ToSingle(items[9], CultureInfo.InvariantCulture);
+                    kd.Float03 = Convert.ToSingle(items[10], CultureInfo.InvariantCulture);
                 }
             }
             return kd;
@@ -1995,7 +2000,7 @@ namespace Dead_Island_Helper
             // Denies write rights to Everyone, inherited by subfolders and files. Adding the rule
             // again on each call creates duplicates only if the folder was not recreated.
             FileSystemAccessRule rule = new FileSystemAccessRule(everyone,
-                                                                    FileSystemRights.WriteData | FileSystemRights.Write | FileSystemRights.AppendData | FileSystemRights.WriteAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.WriteAttributes | FileSystemRights.Synchronize,
+                                                                    FileSystemRights.WriteData | FileSystemRights.Write | FileSystemRights.AppendData | FileSystemRights.WriteAttributes | FileSystemRights.WriteExtendedAttributes | FileSystemRights.WriteAttributes,
                                                                     InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                                                                     PropagationFlags.None,
                                                                     AccessControlType.Deny
@@ -2511,14 +2516,20 @@ namespace Dead_Island_Helper
             string backupFilename = settingsSavePath + @"\" + backupFile;
 
             ZipStorer zip = ZipStorer.Create(backupFilename, "");
-            // Go thru all files
-            foreach (string f in Directory.GetFiles(settingsPath, "*.*", SearchOption.AllDirectories)) //for each file
+            try
             {
-                // Entry names are relative to settingsPath, the same way save backups are named
-                // relative to userDataPath.
-                zip.AddFile(ZipStorer.Compression.Deflate, f, f.Replace(settingsPath, ""), "");
+                // Go thru all files
+                foreach (string f in Directory.GetFiles(settingsPath, "*.*", SearchOption.AllDirectories)) //for each file
+                {
+                    // Entry names are relative to settingsPath, the same way save backups are named
+                    // relative to userDataPath.
+                    zip.AddFile(ZipStorer.Compression.Deflate, f, f.Replace(settingsPath, ""), "");
+                }
             }
-            zip.Dispose();
+            finally
+            {
+                zip.Dispose();
+            }
         }
 
         /// <summary>
@@ -2529,21 +2540,30 @@ namespace Dead_Island_Helper
         public static void RestoreSettingsSnapShot(string settingsDir, string settingsFile)
         {
             ZipStorer zp = ZipStorer.Open(settingsFile, FileAccess.Read);
-            foreach (ZipStorer.ZipFileEntry f in zp.ReadCentralDir())
+            try
             {
-                // Entries that would land outside settingsDir, such as names containing "..", are
-                // skipped rather than extracted.
-                if (!IsEntryInsideFolder(settingsDir, f.FilenameInZip))
-                    continue;
-                zp.ExtractFile(f, settingsDir + @"/" + f.FilenameInZip);
-                // Handle readonly attribute
-                if (f.FilenameInZip.Contains("Video.scr"))
+                foreach (ZipStorer.ZipFileEntry f in zp.ReadCentralDir())
                 {
-                    FileInfo fi = new FileInfo(settingsDir + @"/" + f.FilenameInZip);
-                    fi.IsReadOnly = true;
+                    // Entries that would land outside settingsDir, such as names containing "..", are
+                    // skipped rather than extracted.
+                    if (!IsEntryInsideFolder(settingsDir, f.FilenameInZip))
+                        continue;
+                    // Make sure a file this tool made read-only, such as video.scr, is writeable
+                    if (File.Exists(settingsDir + @"/" + f.FilenameInZip))
+                        File.SetAttributes(settingsDir + @"/" + f.FilenameInZip, FileAttributes.Normal);
+                    zp.ExtractFile(f, settingsDir + @"/" + f.FilenameInZip);
+                    // Handle readonly attribute
+                    if (f.FilenameInZip.Contains("Video.scr"))
+                    {
+                        FileInfo fi = new FileInfo(settingsDir + @"/" + f.FilenameInZip);
+                        fi.IsReadOnly = true;
+                    }
                 }
             }
-            zp.Dispose();
+            finally
+            {
+                zp.Dispose();
+            }
         }
 
         /// <summary>
@@ -2554,15 +2574,21 @@ namespace Dead_Island_Helper
         public static void RecoverSaveAndProfileFromBackup(string userDataDir, string saveFile)
         {
             ZipStorer zp = ZipStorer.Open(saveFile, FileAccess.Read);
-            foreach (ZipStorer.ZipFileEntry f in zp.ReadCentralDir())
+            try
             {
-                // Same containment rule as the settings restore. Entries that escape userDataDir
-                // are skipped.
-                if (!IsEntryInsideFolder(userDataDir, f.FilenameInZip))
-                    continue;
-                zp.ExtractFile(f, userDataDir + @"/" + f.FilenameInZip);
+                foreach (ZipStorer.ZipFileEntry f in zp.ReadCentralDir())
+                {
+                    // Same containment rule as the settings restore. Entries that escape userDataDir
+                    // are skipped.
+                    if (!IsEntryInsideFolder(userDataDir, f.FilenameInZip))
+                        continue;
+                    zp.ExtractFile(f, userDataDir + @"/" + f.FilenameInZip);
+                }
             }
-            zp.Dispose();
+            finally
+            {
+                zp.Dispose();
+            }
         }
 
         /// <summary>

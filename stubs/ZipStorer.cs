@@ -93,8 +93,6 @@ namespace System.IO.Compression
         public void ExtractFile(ZipFileEntry zfe, string filename)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(filename)));
-            if (File.Exists(filename))
-                File.SetAttributes(filename, FileAttributes.Normal);
             using (Stream source = zfe.Entry.Open())
             using (Stream target = new FileStream(filename, FileMode.Create))
             {

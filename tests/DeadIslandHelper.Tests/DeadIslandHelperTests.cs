@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -50,6 +51,19 @@ namespace Dead_Island_Helper.Tests
 
                 DeadIslandHelper.RebindUseDisabled();
                 Assert.False(DeadIslandHelper.DetectTweakState(DeadIslandHelper.Tweaks.RebindUse));
+
+                // A decimal-comma locale leaves the floats as the file writes them
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    DeadIslandHelper.RebindUseEnabled('g');
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
+                Assert.Contains(File.ReadAllLines(g.Settings("Data/inputs.scr")), l => l.EndsWith("EKey__G, false, true, false, 0.1, 0.5, 2);"));
             }
         }
 
