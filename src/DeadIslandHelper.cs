@@ -441,7 +441,7 @@ namespace Dead_Island_Helper
 
                 case Tweaks.DistantBlur:
                     {
-                        return IsDistantBlurEnabled();
+                        return IsDistantBlurDisabled();
                     }
             }
 
@@ -1562,12 +1562,12 @@ namespace Dead_Island_Helper
                 File.SetAttributes(VideoSettingsPath, FileAttributes.Normal);
 
                 // Delete line at index idx and store result
-                List<string> ctnt = new List<string>();
-                ctnt.AddRange(lines);
-                ctnt.RemoveAt(idx);
+                List<string> newConfig = new List<string>();
+                newConfig.AddRange(lines);
+                newConfig.RemoveAt(idx);
 
                 // Write file
-                File.WriteAllLines(VideoSettingsPath, ctnt.ToArray());
+                File.WriteAllLines(VideoSettingsPath, newConfig.ToArray());
 
                 // Make file readonly again
                 File.SetAttributes(VideoSettingsPath, FileAttributes.ReadOnly);
@@ -1596,7 +1596,7 @@ namespace Dead_Island_Helper
         /// <summary>
         /// Disables Keystroke inhibitor.
         /// </summary>
-        public static void KeytrokeInhibitorDisabled()
+        public static void KeystrokeInhibitorDisabled()
         {
             if (_strokeInhibit)
                 _strokeInhibit = false;
@@ -2250,10 +2250,8 @@ namespace Dead_Island_Helper
         /// <summary>
         /// Query if the Distant Blur lines are commented out in ppfx files
         /// </summary>
-        public static bool IsDistantBlurEnabled()
+        public static bool IsDistantBlurDisabled()
         {
-            // Returns true when the blur lines are commented out, meaning the blur is disabled,
-            // even though the name says "Enabled".
             if (AreLinesCommented(TweakFiles["SceneShaderPath"], 954, 961) &&
                  AreLinesCommented(TweakFiles["SceneNormalShaderPath"], 963, 970) &&
                  AreLinesCommented(TweakFiles["IndoorShaderPath"], 785, 792) &&

@@ -158,7 +158,6 @@ namespace Dead_Island_Helper
                     on = WeaponRefractionDisabled; off = WeaponRefractionEnabled;
                     break;
                 case Tweaks.DistantBlur:
-                    // IsDistantBlurEnabled reads true when the blur lines are commented out
                     on = DistantBlurDisabled; off = DistantBlurEnabled;
                     break;
                 case Tweaks.FieldOfView625:
@@ -393,7 +392,7 @@ namespace Dead_Island_Helper
             if (inhibitorBox.Checked)
                 Run("Keystroke inhibitor on", KeystrokeInhibitorEnabled);
             else
-                Run("Keystroke inhibitor off", KeytrokeInhibitorDisabled);
+                Run("Keystroke inhibitor off", KeystrokeInhibitorDisabled);
         }
 
         /// <summary>

@@ -272,7 +272,7 @@ namespace Dead_Island_Helper.Tests
                 }
                 finally
                 {
-                    DeadIslandHelper.KeytrokeInhibitorDisabled();
+                    DeadIslandHelper.KeystrokeInhibitorDisabled();
                     game.Kill();
                 }
             }
