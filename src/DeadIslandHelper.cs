@@ -26,7 +26,7 @@ namespace Dead_Island_Helper
         private static bool _savegameEnabled = false;
         
         // Global keyboard hook (used for Keystroke inhibition)
-        private static Utilities.globalKeyboardHook globalKeyHook;
+        private static globalKeyboardHook globalKeyHook;
 
         private static Keys lastKey = Keys.None;
         #endregion
@@ -44,7 +44,7 @@ namespace Dead_Island_Helper
         static DeadIslandHelper()
         {
             // Setup global keyboard event hook
-            globalKeyHook = Utilities.globalKeyboardHook.Instance;
+            globalKeyHook = globalKeyboardHook.Instance;
             globalKeyHook.KeyDown += new KeyEventHandler(globalKeyHook_KeyDown);
             globalKeyHook.KeyUp += new KeyEventHandler(globalKeyHook_KeyUp);
         }
@@ -220,7 +220,7 @@ namespace Dead_Island_Helper
         /// </summary>
         /// <param name="tweak">Name of tweak</param>
         /// <returns>if tweak is matched in file, true otherwise false</returns>
-        public static bool DetectTweakState(DeadIslandHelper.Tweaks tweak)
+        public static bool DetectTweakState(Tweaks tweak)
         {
             switch (tweak)
             {
@@ -468,16 +468,14 @@ namespace Dead_Island_Helper
             if (Environment.OSVersion.Version.Major > 5)
             {
                 string gameAbsoluteCurFile = Path.GetFullPath(currentGamePath + @"\DeadIslandGame_x86_rwdi.exe");
-                RegistryKey KeyCheck = null;
-                KeyCheck = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers");
-                string VariableValue = "";
+                RegistryKey KeyCheck = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers");
                 if (KeyCheck == null)
                 {
                     // The key is created when missing so GetValue below has a key to read.
                     KeyCheck = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\AppCompatFlags\Layers");
                 }
                 // Retrieve value of swtich  
-                VariableValue = (string)KeyCheck.GetValue(gameAbsoluteCurFile, null);
+                string VariableValue = (string)KeyCheck.GetValue(gameAbsoluteCurFile, null);
                 // Close KeyCheck pointer
                 KeyCheck.Close();
 
@@ -933,8 +931,7 @@ namespace Dead_Island_Helper
             copy = copy.Replace(";", "");
 
             // Split at comma
-            char[] arr = { ',' };
-            string[] items = copy.Split(arr);
+            string[] items = copy.Split(',');
 
             // Trim spaces
             for (int i = 0; i < items.Length; i++)
@@ -2020,7 +2017,7 @@ namespace Dead_Island_Helper
         public static void CrashLogReadOnlyDisabled()
         {
             // Delete folder
-            if (System.IO.Directory.Exists(crashLogPath))
+            if (Directory.Exists(crashLogPath))
             {
                 // Move folder
                 Directory.Move(crashLogPath, crashLogPath + "_old");
@@ -2741,12 +2738,12 @@ namespace Dead_Island_Helper
             else if (setting != SMAASettings.Off)
             {
                 // Add files in Game folder
-                TryAddInternalResourceToGamePath(Dead_Island_Helper.Properties.Resources.d3d9_dll, "d3d9.dll");
+                TryAddInternalResourceToGamePath(Properties.Resources.d3d9_dll, "d3d9.dll");
                 // Existing files are never overwritten, so an older injector.ini is kept and only
                 // its preset line is updated.
-                TryAddInternalResourceToGamePath(Dead_Island_Helper.Properties.Resources.injector_ini, "injector.ini");
-                TryAddInternalResourceToGamePath(Dead_Island_Helper.Properties.Resources.SMAA_fx, "SMAA.fx");
-                TryAddInternalResourceToGamePath(Dead_Island_Helper.Properties.Resources.SMAA_h, "SMAA.h");
+                TryAddInternalResourceToGamePath(Properties.Resources.injector_ini, "injector.ini");
+                TryAddInternalResourceToGamePath(Properties.Resources.SMAA_fx, "SMAA.fx");
+                TryAddInternalResourceToGamePath(Properties.Resources.SMAA_h, "SMAA.h");
             }
 
             // Determine new QualityLevel
@@ -2916,7 +2913,7 @@ namespace Dead_Island_Helper
         /// <returns>true if it's enabled</returns>
         private static bool IsChromiumKillerEnabled()
         {
-            return Dead_Island_Helper.Properties.Settings.Default.KillChromium;
+            return Properties.Settings.Default.KillChromium;
         }
 
 
