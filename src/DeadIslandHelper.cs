@@ -2543,14 +2543,15 @@ namespace Dead_Island_Helper
                     // skipped rather than extracted.
                     if (!IsEntryInsideFolder(settingsDir, f.FilenameInZip))
                         continue;
+                    string target = settingsDir + @"/" + f.FilenameInZip;
                     // Make sure a file this tool made read-only, such as video.scr, is writeable
-                    if (File.Exists(settingsDir + @"/" + f.FilenameInZip))
-                        File.SetAttributes(settingsDir + @"/" + f.FilenameInZip, FileAttributes.Normal);
-                    zp.ExtractFile(f, settingsDir + @"/" + f.FilenameInZip);
+                    if (File.Exists(target))
+                        File.SetAttributes(target, FileAttributes.Normal);
+                    zp.ExtractFile(f, target);
                     // Handle readonly attribute
                     if (f.FilenameInZip.Contains("Video.scr"))
                     {
-                        FileInfo fi = new FileInfo(settingsDir + @"/" + f.FilenameInZip);
+                        FileInfo fi = new FileInfo(target);
                         fi.IsReadOnly = true;
                     }
                 }
